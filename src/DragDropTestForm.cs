@@ -177,14 +177,14 @@ namespace DragDropTest2
         {
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
-                // Without setting Effect the drop is refused. DragDrop below accepts only Move.
-                e.Effect = DragDropEffects.Move;
+                // Without setting Effect the drop is refused. DragDrop below accepts only Copy.
+                e.Effect = DragDropEffects.Copy;
             }
         }
 
         private void listBox_DragDrop(object sender, DragEventArgs e)
         {
-            if (e.Effect == DragDropEffects.Move && e.Data.GetDataPresent(DataFormats.FileDrop))
+            if (e.Effect == DragDropEffects.Copy && e.Data.GetDataPresent(DataFormats.FileDrop))
             {
                 addFiles((string[])e.Data.GetData(DataFormats.FileDrop));
             }

@@ -30,7 +30,8 @@ namespace DragDropTest2
         [Fact]
         public void DropAddsEachNewPathOnceShortenedAndSelectsTheLastRow()
         {
-            Drop("/tmp/one.txt", longPath, "/tmp/one.txt");
+            // A file manager offers Copy and Move; Move would let it delete the dropped files.
+            Assert.Equal(DragDropEffects.Copy, Drop("/tmp/one.txt", longPath, "/tmp/one.txt").Effect);
 
             Assert.Equal(new[] { "/tmp/one.txt", longPath.Substring(0, 38) + "..." + longPath.Substring(longPath.Length - 38) },
                 list.Items.Cast<string>());
@@ -105,16 +106,17 @@ namespace DragDropTest2
             typeof(Control).GetMethod(method, Private).Invoke(control, new object[] { e });
         }
 
-        private void Drop(params string[] paths)
+        private DragEventArgs Drop(params string[] paths)
         {
-            Drop(new DataObject(DataFormats.FileDrop, paths));
+            return Drop(new DataObject(DataFormats.FileDrop, paths));
         }
 
-        private void Drop(IDataObject data)
+        private DragEventArgs Drop(IDataObject data)
         {
-            var e = new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+            var e = new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
             Raise(list, "OnDragOver", e);
             Raise(list, "OnDragDrop", e);
+            return e;
         }
 
         // Runs the action and returns the texts of the message boxes it opened, closing each.
