@@ -9,7 +9,7 @@ namespace DragDropTest2
             // Keeps the first and last t/2 characters around the separator. With target 80 and
             // "...", t is 77 and each side gets 38 characters, so the result is 79 long.
             int t = target - seperator.Length;
-            int five = t / 2;
+            int half = t / 2;
 
             if (toTruncate.Length <= target)
                 return toTruncate;
@@ -19,11 +19,11 @@ namespace DragDropTest2
             try
             {
                 return string.Format("{0}{1}{2}", 
-                    toTruncate.Substring(0, five),
+                    toTruncate.Substring(0, half),
                     seperator,
-                    toTruncate.Substring(toTruncate.Length - five, five));
+                    toTruncate.Substring(toTruncate.Length - half, half));
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return "";
             }
