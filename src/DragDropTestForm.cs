@@ -240,7 +240,7 @@ namespace DragDropTest2
             {
                 // Each path is followed by a line feed, and the whole list goes into one message
                 // box.
-                s = s + fileName + (char)10;
+                s = s + fileName + '\n';
             }
             MessageBox.Show(s);
         }
